@@ -2,6 +2,8 @@ using System;
 using Xamarin.Forms;
 using Android.Content;
 
+[assembly: Dependency(typeof(TV_Films_NL.Droid.ShareHelper))]
+
 namespace TV_Films_NL.Droid
 {
     public class ShareHelper : Java.Lang.Object, IShareLinkTask

@@ -89,13 +89,13 @@ namespace TV_Films_NL.Tests
 		}
 
 		[Fact]
-		public async Task FailedLoadsReachTheCaller()
+		public void FailedLoadsReachTheCaller()
 		{
 			var films = new FilmOverzicht();
 			var nieuws = new FilmNieuwsOverzicht();
 
-			await Server.WithoutData(() => Assert.ThrowsAsync<WebException>(films.LoadMovieDataForToday));
-			await Server.WithoutData(() => Assert.ThrowsAsync<WebException>(nieuws.LoadNewsData));
+			Server.WithoutData(() => Assert.ThrowsAsync<WebException>(films.LoadMovieDataForToday).Wait());
+			Server.WithoutData(() => Assert.ThrowsAsync<WebException>(nieuws.LoadNewsData).Wait());
 
 			Assert.Empty(films.OverzichtVandaag);
 			Assert.Empty(nieuws.OverzichtFilmNieuws);

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading.Tasks;
 using Xunit;
 
 // The tests share one FilmServer on localhost:5080, and some point it at another data folder.
@@ -20,13 +19,13 @@ namespace TV_Films_NL.Tests
 		/// <summary>
 		/// Runs the action while the server reads an empty data folder, so every request fails.
 		/// </summary>
-		public static async Task WithoutData(Func<Task> action)
+		public static void WithoutData(Action action)
 		{
 			var data = FilmServer.FilmServer.DataFolder;
 			FilmServer.FilmServer.DataFolder = Directory.CreateTempSubdirectory().FullName;
 			try
 			{
-				await action();
+				action();
 			}
 			finally
 			{
