@@ -7,6 +7,7 @@ namespace TV_Films_NL.Tests
 	/// </summary>
 	public class AppTests
 	{
+		const string VandaagScreen = "[1 Vandaag]  2 Morgen  3 Nieuws\n1. Jaws | 14:05 | 16:15 | Net5\n2. Amélie | 20:30 | 22:35 | NPO 3\n3. The Matrix | 22:45 | 01:10 | RTL 7\n4. Casablanca | 01:30 | 03:15 | NPO 2\n";
 		const string FilmsAlert = "alert: Er is een fout opgetreden bij het ophalen van de films. Probeer a.u.b. opnieuw. / Fout bij ophalen gegevens";
 		const string NieuwsAlert = "alert: Er is een fout opgetreden bij het ophalen van het filmnieuws. Probeer a.u.b. opnieuw. / Fout bij ophalen gegevens";
 
@@ -24,7 +25,7 @@ namespace TV_Films_NL.Tests
 		[Fact]
 		public void ListsTodaysFilms()
 		{
-			Assert.EndsWith("1. Jaws | 14:05 | 16:15 | Net5\n2. Amélie | 20:30 | 22:35 | NPO 3\n3. The Matrix | 22:45 | 01:10 | RTL 7\n4. Casablanca | 01:30 | 03:15 | NPO 2\n", Droid.Run());
+			Assert.EndsWith(VandaagScreen, Droid.Run());
 		}
 
 		[Fact]
@@ -43,7 +44,7 @@ namespace TV_Films_NL.Tests
 
 			Assert.Contains("== Amélie ==\nmenu 1: IMDb.com\nmenu 2: FilmTotaal.nl\nmenu 3: ic_action_share.png\nAmélie\n Filmtip! \nZij verandert je leven.\nOp TV\nvandaag van 20:30 tot 22:35 op NPO 3\n", output);
 			Assert.Contains("Duur\n122 minuten\nGenre\nKomedie | Romantiek\nCast\nAudrey Tautou | Mathieu Kassovitz\nLand\nFrankrijk | Duitsland\n8.3\n750000 stemmen\n8.4\n1520 stemmen\n", output);
-			Assert.EndsWith("[1 Vandaag]  2 Morgen  3 Nieuws\n1. Jaws | 14:05 | 16:15 | Net5\n2. Amélie | 20:30 | 22:35 | NPO 3\n3. The Matrix | 22:45 | 01:10 | RTL 7\n4. Casablanca | 01:30 | 03:15 | NPO 2\n", output);
+			Assert.EndsWith(VandaagScreen, output);
 		}
 
 		[Fact]
@@ -109,7 +110,7 @@ namespace TV_Films_NL.Tests
 				Server.WithoutData(() => droid.ReadUntil(FilmsAlert));
 				droid.Type("tab 2", "tab 1");
 
-				Assert.EndsWith("[1 Vandaag]  2 Morgen  3 Nieuws\n1. Jaws | 14:05 | 16:15 | Net5\n2. Amélie | 20:30 | 22:35 | NPO 3\n3. The Matrix | 22:45 | 01:10 | RTL 7\n4. Casablanca | 01:30 | 03:15 | NPO 2\n", droid.Close());
+				Assert.EndsWith(VandaagScreen, droid.Close());
 			}
 		}
 	}
