@@ -10,7 +10,7 @@ namespace TV_Films_NL
 		private readonly ListView _mainListView;
 		private readonly FilmOverzicht _filmOverzicht = new FilmOverzicht();
 		private readonly bool _morgen;
-		bool _noData = false;
+		bool _noData = true;
 
 		public FilmViewPage(string dag)
 		{
@@ -29,8 +29,6 @@ namespace TV_Films_NL
 			Content = _mainListView;
 			_mainListView.ItemTapped += MainListViewOnItemTapped;
 			_mainListView.ItemSelected += MainListViewOnItemSelected;
-
-			_noData = true;
 		}
 
 		protected async override void OnAppearing()

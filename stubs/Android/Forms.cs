@@ -120,7 +120,8 @@ namespace Xamarin.Forms.Platform.Android
 			{
 				navigation.Pushed += (sender, e) =>
 				{
-					navigation.Navigation.NavigationStack.Reverse().ElementAt(1).SendDisappearing();
+					var stack = navigation.Navigation.NavigationStack;
+					stack[stack.Count - 2].SendDisappearing();
 					Show(e.Page);
 				};
 				navigation.Popped += (sender, e) =>
