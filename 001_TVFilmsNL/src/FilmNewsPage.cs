@@ -75,7 +75,7 @@ namespace TV_Films_NL
         
         /// <summary>
         /// Public so callers can force a reload; each call replaces the overview object and rebinds
-        /// the list.
+        /// the list once the load succeeds, so a failed reload keeps the list shown.
         /// </summary>
         public async System.Threading.Tasks.Task LoadNews()
         {
@@ -91,11 +91,11 @@ namespace TV_Films_NL
                 //Instancieer
                 _newsView = new FilmNieuwsOverzicht();
                 
-                //Zet listview data
-                _mainListView.ItemsSource = _newsView.OverzichtFilmNieuws;
-
                 //Laad data
                 await _newsView.LoadNewsData();
+
+                //Zet listview data
+                _mainListView.ItemsSource = _newsView.OverzichtFilmNieuws;
 
                 // Reached only when the download and parse both succeed.
                 _noData = false;
@@ -113,7 +113,7 @@ namespace TV_Films_NL
             // the dialog.
             if (fout)
             {
-                await DisplayAlert("Er is een fout opgetreden bij het ophalen van het filmnieuws. Probeer a.u.b. opnieuw.", "Fout bij ophalen gegevens", "OK");
+                await DisplayAlert("Fout bij ophalen gegevens", "Er is een fout opgetreden bij het ophalen van het filmnieuws. Probeer a.u.b. opnieuw.", "OK");
             }
         }
 

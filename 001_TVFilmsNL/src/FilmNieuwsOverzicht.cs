@@ -23,10 +23,10 @@ namespace TV_Films_NL
 
             // Non-success HTTP status codes surface as a WebException here and reach the page's
             // catch block.
-            System.Net.HttpWebResponse httpWebResponse = (System.Net.HttpWebResponse) await httpWebRequest.GetResponseAsync();
+            using System.Net.HttpWebResponse httpWebResponse = (System.Net.HttpWebResponse) await httpWebRequest.GetResponseAsync();
             
             //Xml reader
-            var xmlReader = System.Xml.XmlReader.Create(httpWebResponse.GetResponseStream());
+            using var xmlReader = System.Xml.XmlReader.Create(httpWebResponse.GetResponseStream());
 
             //Xdocument
             var xDoc = System.Xml.Linq.XDocument.Load(xmlReader);

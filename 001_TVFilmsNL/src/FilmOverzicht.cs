@@ -34,13 +34,13 @@ namespace TV_Films_NL
 				var request = HttpWebRequest.CreateHttp(String.Format(ResourceMain.APIRequestUrl, ResourceMain.APIKey,
 					String.Format("{0:00}-{1:00}-{2}", dateToday.Day, dateToday.Month, dateToday.Year), 0));
 				request.Method = "GET";
-				var response = (HttpWebResponse)await request.GetResponseAsync();
+				using var response = (HttpWebResponse)await request.GetResponseAsync();
 
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
 					// The document is parsed only after a 200 response. Any other status is turned
 					// into an exception that carries the status description.
-					var reader = XmlReader.Create(response.GetResponseStream());
+					using var reader = XmlReader.Create(response.GetResponseStream());
 					var xDoc = XDocument.Load(reader);
 
 					GetMovies(xDoc, OverzichtVandaag);
@@ -68,11 +68,11 @@ namespace TV_Films_NL
 				var request = HttpWebRequest.CreateHttp(String.Format(ResourceMain.APIRequestUrl, ResourceMain.APIKey,
 					String.Format("{0:00}-{1:00}-{2}", dateTomorrow.Day, dateTomorrow.Month, dateTomorrow.Year), 0));
 				request.Method = "GET";
-				var response = (HttpWebResponse)await request.GetResponseAsync();
+				using var response = (HttpWebResponse)await request.GetResponseAsync();
 
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
-					var reader = XmlReader.Create(response.GetResponseStream());
+					using var reader = XmlReader.Create(response.GetResponseStream());
 					var xDoc = XDocument.Load(reader);
 
 					GetMovies(xDoc, OverzichtMorgen);

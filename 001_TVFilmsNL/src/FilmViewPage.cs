@@ -78,7 +78,7 @@ namespace TV_Films_NL
 
 			if (fout)
 			{
-				await DisplayAlert("Er is een fout opgetreden bij het ophalen van de films. Probeer a.u.b. opnieuw.", "Fout bij ophalen gegevens", "OK");
+				await DisplayAlert("Fout bij ophalen gegevens", "Er is een fout opgetreden bij het ophalen van de films. Probeer a.u.b. opnieuw.", "OK");
 			}
 		}
 

@@ -173,7 +173,7 @@ namespace Xamarin.Forms.Platform.Android
 				return;
 			}
 			var row = 0;
-			foreach (var item in list.ItemsSource)
+			foreach (var item in list.ItemsSource ?? new object[0])
 			{
 				var cell = (ViewCell)list.ItemTemplate.CreateContent();
 				cell.BindingContext = item;
@@ -213,7 +213,7 @@ namespace Xamarin.Forms.Platform.Android
 					Show(tabs.CurrentPage);
 					return;
 				}
-				if (words[0] == "tap" && list != null && n <= list.ItemsSource.Cast<object>().Count())
+				if (words[0] == "tap" && list?.ItemsSource != null && n <= list.ItemsSource.Cast<object>().Count())
 				{
 					list.NotifyRowTapped(n - 1, null);
 					return;

@@ -8,8 +8,8 @@ namespace TV_Films_NL.Tests
 	public class AppTests
 	{
 		const string VandaagScreen = "[1 Vandaag]  2 Morgen  3 Nieuws\n1. Jaws | 14:05 | 16:15 | Net5\n2. Amélie | 20:30 | 22:35 | NPO 3\n3. The Matrix | 22:45 | 01:10 | RTL 7\n4. Casablanca | 01:30 | 03:15 | NPO 2\n";
-		const string FilmsAlert = "alert: Er is een fout opgetreden bij het ophalen van de films. Probeer a.u.b. opnieuw. / Fout bij ophalen gegevens";
-		const string NieuwsAlert = "alert: Er is een fout opgetreden bij het ophalen van het filmnieuws. Probeer a.u.b. opnieuw. / Fout bij ophalen gegevens";
+		const string FilmsAlert = "alert: Fout bij ophalen gegevens / Er is een fout opgetreden bij het ophalen van de films. Probeer a.u.b. opnieuw.";
+		const string NieuwsAlert = "alert: Fout bij ophalen gegevens / Er is een fout opgetreden bij het ophalen van het filmnieuws. Probeer a.u.b. opnieuw.";
 
 		public AppTests()
 		{
@@ -72,16 +72,24 @@ namespace TV_Films_NL.Tests
 		}
 
 		[Fact]
-		public void RefreshLoadsTheNewsAgain()
+		public void RefreshLoadsTheNewsAgainAndKeepsThemWhenItFails()
 		{
 			using (var droid = new Droid())
 			{
 				Server.WithoutData(() =>
 				{
 					droid.Type("tab 3");
-					droid.ReadUntil(NieuwsAlert);
+					Assert.Equal(FilmsAlert, droid.ReadUntil("alert: "));
+					Assert.Equal(NieuwsAlert, droid.ReadUntil("alert: "));
 				});
 				droid.Type("menu 1");
+				droid.ReadUntil("1. Nieuwe trailer voor de zomerfilm");
+				// A failed refresh keeps the news shown.
+				Server.WithoutData(() =>
+				{
+					droid.Type("menu 1");
+					Assert.Equal(NieuwsAlert, droid.ReadUntil("alert: "));
+				});
 
 				Assert.Contains("1. Nieuwe trailer voor de zomerfilm | Gepost op ", droid.Close());
 			}
@@ -107,7 +115,7 @@ namespace TV_Films_NL.Tests
 		{
 			using (var droid = new Droid())
 			{
-				Server.WithoutData(() => droid.ReadUntil(FilmsAlert));
+				Server.WithoutData(() => Assert.Equal(FilmsAlert, droid.ReadUntil("alert: ")));
 				droid.Type("tab 2", "tab 1");
 
 				Assert.EndsWith(VandaagScreen, droid.Close());
