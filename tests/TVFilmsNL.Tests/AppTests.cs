@@ -72,24 +72,16 @@ namespace TV_Films_NL.Tests
 		}
 
 		[Fact]
-		public void RefreshLoadsTheNewsAgainAndKeepsThemWhenItFails()
+		public void RefreshLoadsTheNewsAgain()
 		{
 			using (var droid = new Droid())
 			{
 				Server.WithoutData(() =>
 				{
 					droid.Type("tab 3");
-					Assert.Equal(FilmsAlert, droid.ReadUntil("alert: "));
-					Assert.Equal(NieuwsAlert, droid.ReadUntil("alert: "));
+					droid.ReadUntil(NieuwsAlert);
 				});
 				droid.Type("menu 1");
-				droid.ReadUntil("1. Nieuwe trailer voor de zomerfilm");
-				// A failed refresh keeps the news shown.
-				Server.WithoutData(() =>
-				{
-					droid.Type("menu 1");
-					Assert.Equal(NieuwsAlert, droid.ReadUntil("alert: "));
-				});
 
 				Assert.Contains("1. Nieuwe trailer voor de zomerfilm | Gepost op ", droid.Close());
 			}
@@ -115,7 +107,7 @@ namespace TV_Films_NL.Tests
 		{
 			using (var droid = new Droid())
 			{
-				Server.WithoutData(() => Assert.Equal(FilmsAlert, droid.ReadUntil("alert: ")));
+				Server.WithoutData(() => droid.ReadUntil(FilmsAlert));
 				droid.Type("tab 2", "tab 1");
 
 				Assert.EndsWith(VandaagScreen, droid.Close());

@@ -34,9 +34,9 @@ namespace TV_Films_NL.Tests
 		}
 
 		/// <summary>
-		/// Reads what the app prints up to and with the first line that starts with the text, and returns that line.
+		/// Reads what the app prints up to and with the first line that starts with the text.
 		/// </summary>
-		public string ReadUntil(string text)
+		public void ReadUntil(string text)
 		{
 			string line;
 			do
@@ -44,7 +44,6 @@ namespace TV_Films_NL.Tests
 				line = _process.StandardOutput.ReadLine();
 				Assert.NotNull(line);
 			} while (!line.StartsWith(text));
-			return line;
 		}
 
 		/// <summary>
