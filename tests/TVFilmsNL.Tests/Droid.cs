@@ -7,7 +7,7 @@ using Xunit;
 namespace TV_Films_NL.Tests
 {
 	/// <summary>
-	/// The app (002_TVFilmsNLDroid) on the stand-in device, driven by typed commands as a user would.
+	/// The app (TVFilmsNLDroid) on the stand-in device, driven by typed commands as a user would.
 	/// </summary>
 	sealed class Droid : IDisposable
 	{
