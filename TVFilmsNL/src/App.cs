@@ -10,12 +10,10 @@ namespace TV_Films_NL
 			// Tabs appear in insertion order: today, tomorrow, then news.
 			tabbedPage.Children.Add (new FilmViewPage ("Vandaag"));
 			tabbedPage.Children.Add (new FilmViewPage ("Morgen"));
-			var filmNews = new FilmNewsPage ();
-			tabbedPage.Children.Add (filmNews);
+			tabbedPage.Children.Add (new FilmNewsPage ());
 			// Wrapping the tabs in a NavigationPage gives them a navigation bar and lets pages
 			// push further pages.
-			var navigation = new NavigationPage (tabbedPage);
-			return navigation;
+			return new NavigationPage (tabbedPage);
 		}
 	}
 }

@@ -205,7 +205,7 @@ namespace TV_Films_NL
 		{
 			get
 			{
-				return (double)Nu / (double)Eind;
+				return (double)Nu / Eind;
 			}
 		}
 
@@ -221,7 +221,7 @@ namespace TV_Films_NL
 					return Color.FromRgb(128, 128, 128);
 				}
 
-				var progress = ((float)Nu / (float)Eind) * 100;
+				var progress = ((float)Nu / Eind) * 100;
 
 				if (progress < 30)
 				{

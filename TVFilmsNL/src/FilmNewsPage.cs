@@ -194,11 +194,9 @@ namespace TV_Films_NL
 				    grid.Children.Add(subGrid, 1, 0);
 
 				    //ViewCell
-                    var viewCell = new ViewCell {View = grid, Height = 68};
-
 				    // Height 68 matches the list's RowHeight, which is fixed because HasUnevenRows
 				    // is false.
-				    return viewCell;
+                    return new ViewCell {View = grid, Height = 68};
                 });
         }
         

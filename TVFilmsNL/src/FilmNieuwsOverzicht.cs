@@ -17,7 +17,7 @@ namespace TV_Films_NL
         public async System.Threading.Tasks.Task LoadNewsData()
         {
             //Webrequest en response
-            System.Net.HttpWebRequest httpWebRequest = (System.Net.HttpWebRequest) System.Net.WebRequest.CreateHttp(System.String.Format(ResourceMain.NewsFeed));
+            System.Net.HttpWebRequest httpWebRequest = System.Net.WebRequest.CreateHttp(System.String.Format(ResourceMain.NewsFeed));
             httpWebRequest.Method = "GET";
 
 

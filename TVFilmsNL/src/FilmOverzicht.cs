@@ -62,8 +62,7 @@ namespace TV_Films_NL
 			{
 				// The date is the device's local date plus one day, so a call made at 23:59 and
 				// one made at 00:01 fetch different days.
-				var dateTomorrow = DateTime.Now;
-				dateTomorrow = dateTomorrow.AddDays(1);
+				var dateTomorrow = DateTime.Now.AddDays(1);
 
 				var request = HttpWebRequest.CreateHttp(String.Format(ResourceMain.APIRequestUrl, ResourceMain.APIKey,
 					String.Format("{0:00}-{1:00}-{2}", dateTomorrow.Day, dateTomorrow.Month, dateTomorrow.Year), 0));
