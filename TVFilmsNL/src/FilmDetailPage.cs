@@ -57,7 +57,7 @@ namespace TV_Films_NL
 				HorizontalOptions = LayoutOptions.Center
 			};
 			filmTitel.SetBinding(Label.TextProperty, "FilmTitel");
-			var label = new Label
+			var filmtipLabel = new Label
 			{
 				Text = " Filmtip! ",
 				TextColor = Color.White,
@@ -68,7 +68,7 @@ namespace TV_Films_NL
 			};
 			// The tip badge is shown only when Filmtip is true, so Filmtip should be a bool for
 			// the binding to take effect.
-			label.SetBinding(Label.IsVisibleProperty, "Filmtip");
+			filmtipLabel.SetBinding(Label.IsVisibleProperty, "Filmtip");
 
 			// The title gets the star column and the badge the auto column, so the badge keeps its
 			// own width next to a long title.
@@ -77,7 +77,7 @@ namespace TV_Films_NL
 				new ColumnDefinition {Width = new GridLength(1, GridUnitType.Auto)},
 			}, HorizontalOptions = new LayoutOptions(LayoutAlignment.Center, true) };
 			titleGrid.Children.Add(filmTitel,0,0);
-			titleGrid.Children.Add(label,1,0);
+			titleGrid.Children.Add(filmtipLabel,1,0);
 			var tagline = new Label { Font = Font.SystemFontOfSize(NamedSize.Medium, FontAttributes.Italic), TextColor = Color.Accent, HorizontalOptions = LayoutOptions.Center };
 			tagline.SetBinding (Label.TextProperty, "Tagline");
 			grid.Children.Add (titleGrid, 0, 0);
